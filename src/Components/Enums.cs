@@ -1,0 +1,68 @@
+namespace SpaceBuilder.Components
+{
+    /// <summary>The module a recommended club post comes from.</summary>
+    public enum ApplicationType
+    {
+        Bookmark = 1
+    }
+
+    /// <summary>The kind of item recommended on the site.</summary>
+    public enum CommendType
+    {
+        Bookmark = 1,
+        Bookmarks = Bookmark
+    }
+
+    /// <summary>Which saves a query keeps: All and Any keep every one, NotPrivate and Public the public ones.</summary>
+    public enum PrivateType
+    {
+        All = 0,
+        Any = All,
+        NotPrivate = 1,
+        Public = NotPrivate
+    }
+
+    public enum SBExceptionType
+    {
+        ResourceAccessDenine
+    }
+
+    public enum SortOrder
+    {
+        Ascending,
+        Descending
+    }
+
+    public enum TagType
+    {
+        Normal,
+        Bookmark,
+        BookmarkUserTag
+    }
+
+    /// <summary>The part of a user's space that a link opens.</summary>
+    public enum UserDomainMenuType
+    {
+        IndexHome,
+        BlogHome,
+        Post,
+        Posts = Post,
+        Comments,
+        Bookmarks
+    }
+
+    public enum UserType
+    {
+        User,
+        Registered,
+        NormalUser,
+        Administrator,
+        SysAdmin
+    }
+
+    /// <summary>The kind of object whose views are counted.</summary>
+    public enum ViewObject
+    {
+        Bookmark = 1
+    }
+}

@@ -1,0 +1,2 @@
+// BookmarkCategoryList and BookmarkMenu import this namespace and take nothing from it.
+namespace SpaceBuilder.Controls.Controls.WebControls { }

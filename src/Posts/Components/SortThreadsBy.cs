@@ -1,0 +1,7 @@
+namespace SpaceBuilder.Posts.Components
+{
+    public enum SortThreadsBy
+    {
+        LastReplyDate
+    }
+}
