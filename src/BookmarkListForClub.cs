@@ -421,7 +421,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         if (commender != null)
                         {
                             commender.Text = HttpUtility.HtmlEncode(StringUtils.Trim(cp.Commender, 20));
-                            commender.ToolTip = "查看 " + cp.Author + " 的空间";
+                            commender.ToolTip = "查看 " + cp.Commender + " 的空间";
                             commender.NavigateUrl = UserUrls.Instance().UserChannelHome(cp.CommenderUserID, UserDomainMenuType.Posts);
                             commender.Attributes["target"] = "_blank";
                         }

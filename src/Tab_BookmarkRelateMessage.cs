@@ -43,6 +43,7 @@ namespace SpaceBuilder.Bookmarks.Controls
         Repeater bookmarkUsersRepeater;
         HtmlContainerControl backersDiv;
         Repeater backersRepeater;
+        Repeater commentsRepeater;
         TextBox comment;
         LinkButton saveCommentButton;
 
@@ -120,6 +121,8 @@ namespace SpaceBuilder.Bookmarks.Controls
             backersDiv = (this.FindControl("BackersDiv") as HtmlContainerControl);
             backersRepeater = (this.FindControl("BackersRepeater") as Repeater);
             backersRepeater.ItemDataBound += new RepeaterItemEventHandler(backersRepeater_ItemDataBound);
+            commentsRepeater = (this.FindControl("CommentsRepeater") as Repeater);
+            commentsRepeater.ItemDataBound += new RepeaterItemEventHandler(commentsRepeater_ItemDataBound);
 
             comment = (this.FindControl("Comment") as TextBox);
             saveCommentButton = (this.FindControl("SaveCommentButton") as LinkButton);
@@ -188,6 +191,17 @@ namespace SpaceBuilder.Bookmarks.Controls
 
             switch (ShowMode)
             {
+                case BookmarkShowMode.Comments:
+
+                    BookmarkCommentQuery commentQuery = new BookmarkCommentQuery();
+                    commentQuery.BookmarkID = BookmarkID;
+                    commentQuery.SortOrder = SortOrder.Ascending;
+                    commentQuery.IgnorePaging = true;
+
+                    commentsRepeater.DataSource = Components.Bookmarks.GetBookmarkComments(commentQuery).Records;
+                    commentsRepeater.DataBind();
+
+                    break;
                 case BookmarkShowMode.BookmarkUsers:
 
                     bookmarkUsersDiv.Visible = true;
@@ -253,7 +267,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
 					Literal host = e.Item.FindControl("Comment") as Literal;
 					if (host != null)
-                        host.Text = comment.Comment;
+                        host.Text = HttpUtility.HtmlEncode(comment.Comment);
 
 					//管理员可以看到删除按钮
                     if (wlContext.User.IsBookmarkAdministrator)

@@ -62,6 +62,16 @@ namespace Bookmarks.Tests
             return userName == null ? browser : browser.Get("/stubs/SignIn.aspx?UserName=" + userName);
         }
 
+        /// <summary>Saves a new URL through QuickAdd as the browser's user (an administrator) and returns its BookmarkID.</summary>
+        public int Add(Browser browser, string title, string newTags = "", int category = 21, bool isPrivate = false)
+        {
+            browser.Get("/Bookmarks/QuickAdd.aspx?Url=http://" + Guid.NewGuid().ToString("N") + ".example/&Category=" + category + "&Title=" + Uri.EscapeDataString(title));
+            browser.Post(browser.Target("QuickAdd_Skin_SaveButton"), new Dictionary<string, string> { ["QuickAdd$Skin$NewTags"] = newTags, ["QuickAdd$Skin$IsPrivate"] = isPrivate ? "false" : "true" });
+            Assert.Contains("网摘添加成功", browser.Html);
+            browser.Get("/Bookmarks/Default.aspx?SortBy=1");
+            return int.Parse(Regex.Match(browser.Html, "title=\"" + Regex.Escape(title) + "\" target=\"_blank\" href=\"/Bookmarks/Show.aspx\\?BookmarkID=(\\d+)\"").Groups[1].Value);
+        }
+
         /// <summary>Runs SQL on the site's database (for the rows that only another module writes).</summary>
         public string Sql(string sql)
         {
@@ -131,6 +141,26 @@ namespace Bookmarks.Tests
         public string Target(string id)
         {
             return Regex.Match(Html, "id=\"" + id + "\"[^>]*__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value;
+        }
+
+        /// <summary>The UniqueID of the control with this ID in the list item that shows the bookmark.</summary>
+        public string InItem(int bookmarkID, string id)
+        {
+            return Item(bookmarkID).Replace('_', '$') + "$" + id;
+        }
+
+        /// <summary>Whether the list item that shows the bookmark renders the control with this ID.</summary>
+        public bool ItemShows(int bookmarkID, string id)
+        {
+            return Html.Contains("id=\"" + Item(bookmarkID) + "_" + id);
+        }
+
+        /// <summary>The ClientID of the list item that shows the bookmark (found by its comment count link).</summary>
+        private string Item(int bookmarkID)
+        {
+            Match item = Regex.Match(Html, "id=\"(\\w+_ctl\\d+)_CommentCount(_\\d+)?\" href=\"/Bookmarks/Show\\.aspx\\?BookmarkID=" + bookmarkID + "&amp;");
+            Assert.True(item.Success, "bookmark " + bookmarkID + " is not in the list");
+            return item.Groups[1].Value;
         }
 
         private Browser Send(HttpRequestMessage request)

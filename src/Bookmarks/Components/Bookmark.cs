@@ -26,7 +26,7 @@ namespace SpaceBuilder.Bookmarks.Components
 
         public DateTime CreateDate { get; set; }
 
-        /// <summary>True when no user saved it publicly.</summary>
+        /// <summary>True when every user who saved it saved it privately.</summary>
         public bool IsPrivate { get; set; }
 
         public IList<UserTag> Tags { get; set; }

@@ -17,7 +17,7 @@ namespace SpaceBuilder.Bookmarks.Components
         /// are the views since the start of today and of this week (Monday).
         /// </summary>
         private const string SelectBookmarks = "SELECT b.BookmarkID, b.BookmarkUrl, b.Title, b.Brief, b.Thumbnail, b.Category, b.UserID, b.Author, b.CreateDate, "
-            + "NOT EXISTS (SELECT 1 FROM UserBookmarks u WHERE u.BookmarkID = b.BookmarkID AND u.IsPrivate = 0) AS IsPrivate, "
+            + "COALESCE((SELECT MIN(u.IsPrivate) FROM UserBookmarks u WHERE u.BookmarkID = b.BookmarkID), 0) AS IsPrivate, "
             + "(SELECT COUNT(*) FROM BookmarkVotes v WHERE v.BookmarkID = b.BookmarkID AND v.IsBacker = 1) AS BackerCount, "
             + "(SELECT COUNT(*) FROM UserBookmarks u WHERE u.BookmarkID = b.BookmarkID) AS UserCount, "
             + "(SELECT COUNT(*) FROM BookmarkComments c WHERE c.BookmarkID = b.BookmarkID) AS CommentCount, "

@@ -9,12 +9,15 @@ namespace SpaceBuilder.Posts.Permissions
         /// <summary>Refuses the request: an anonymous user is sent to sign in, a signed-in one gets HTTP 403.</summary>
         public static void RedirectOrExcpetion(SBExceptionType exceptionType)
         {
+            HttpResponse response = HttpContext.Current.Response;
             if (SBContext.Current.User.IsAnonymous)
+                response.Redirect(FormsAuthentication.LoginUrl + "?ReturnUrl=" + HttpUtility.UrlEncode(HttpContext.Current.Request.RawUrl), false);
+            else
             {
-                FormsAuthentication.RedirectToLoginPage();
-                HttpContext.Current.Response.End();
+                response.StatusCode = 403;
+                response.Write("您没有权限访问此页面（" + exceptionType + "）");
             }
-            throw new HttpException(403, exceptionType.ToString());
+            response.End();
         }
     }
 }

@@ -22,7 +22,7 @@
         <sb:ModalLink ID="CommendToMyClubButton" runat="server" Text="推荐到群组" />
     </p>
     <ul class="tabs">
-        <li id="CommentsLi" runat="server"><a id="CommentsButton" runat="server" href="#comments">评论</a></li>
+        <li id="CommentsLi" runat="server"><a href="#comments">评论</a></li>
         <li id="UsersLi" runat="server"><a id="UsersButton" runat="server">收藏者</a></li>
         <li id="BackersLi" runat="server"><a id="BackersButton" runat="server">支持者</a></li>
     </ul>
