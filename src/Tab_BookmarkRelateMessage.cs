@@ -154,6 +154,30 @@ namespace SpaceBuilder.Bookmarks.Controls
                     this.userVotes = Components.Bookmarks.GetBookmarkVotes(voteQuery);
                 }
 
+                if (backerCount != null)
+                    backerCount.Text = string.Format("<span class='label3'>{0}</span><br/><span class='noteMessage'>人支持</span>", bookmark.BackerCount);
+
+                if (voteButton != null)
+                {
+                    if (wlContext.User.IsAnonymous)
+                    {
+                        voteButton.Enabled = false;
+                        voteButton.ToolTip = "只有登录以后才能进行投票";
+                    }
+                    else
+                    {
+                        foreach (BookmarkVote vote in userVotes.Records)
+                        {
+                            if (vote.BookmarkID == bookmark.BookmarkID)
+                            {
+                                voteButton.Visible = false;
+                                isVotedDiv.Visible = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+
                 #endregion
 
                 #region 评论

@@ -1,3 +1,4 @@
+<%-- Stand-in for the site's sign-in service (an outside service): see the README. --%>
 <%@ Page Language="C#" %>
 <%@ Import Namespace="SpaceBuilder.Components" %>
 <script runat="server">

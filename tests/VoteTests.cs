@@ -45,12 +45,17 @@ namespace Bookmarks.Tests
         }
 
         [Fact]
-        public void TabPageVoteAddsTheBacker()
+        public void TabPageVoteAddsTheBackerAndAnonymousGetsItDisabled()
         {
             int id = site.Add(site.As("admin"), "标签页投票");
-            Browser bob = site.As("bob").Get("/Bookmarks/RelateMessages.aspx?BookmarkID=" + id + "&ShowMode=3");
-            Assert.DoesNotContain("_Backer_", bob.Html);
+            string tab = "/Bookmarks/RelateMessages.aspx?BookmarkID=" + id + "&ShowMode=3";
+            Assert.Contains("<a id=\"RelateMessages_Skin_VoteButton\" title=\"只有登录以后才能进行投票\" class=\"aspNetDisabled\">", site.As(null).Get(tab).Html);
+
+            Browser bob = site.As("bob").Get(tab);
             bob.Post("RelateMessages$Skin$VoteButton");
+            Assert.Contains("<span id=\"RelateMessages_Skin_IsVotedDiv\">已支持</span>", bob.Html);
+            Assert.DoesNotContain("RelateMessages_Skin_VoteButton", bob.Html);
+            Assert.Contains("<span class='label3'>1</span>", bob.Html);
             Assert.Contains("href=\"/User/IndexHome.aspx?UserDomainName=bob\">Bob</a>", bob.Html);
         }
 

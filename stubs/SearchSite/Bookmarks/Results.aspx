@@ -1,3 +1,4 @@
+<%-- Stand-in for the search site (a server of its own): see the README. --%>
 <%@ Page Language="C#" %>
 <%@ Import Namespace="System.Data" %>
 <%@ Import Namespace="SpaceBuilder.Components" %>

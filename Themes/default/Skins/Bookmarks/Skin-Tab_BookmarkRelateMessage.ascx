@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <p>
+    <asp:HyperLink ID="BackerCount" runat="server" />
     <asp:LinkButton ID="VoteButton" runat="server" Text="支持" />
+    <span id="IsVotedDiv" runat="server" visible="false"><asp:Literal ID="IsVoted" runat="server" Text="已支持" /></span>
     <asp:LinkButton ID="DeleteButton" runat="server" Text="删除" />
 </p>
 <asp:Repeater ID="CommentsRepeater" runat="server">
