@@ -72,19 +72,16 @@ namespace SpaceBuilder.Components
             return "@p" + (values.Count - 1);
         }
 
-        public static string Direction(SortOrder sortOrder)
-        {
-            return sortOrder == SortOrder.Ascending ? "ASC" : "DESC";
-        }
-
         /// <summary>
-        /// One page of "select from … ORDER BY orderBy" (every row when ignorePaging), with the count
-        /// of the whole query. from holds the FROM and WHERE clauses.
+        /// One page of "select from …" ordered by sortColumn, ties by keyColumn, both in sortOrder
+        /// (every row when ignorePaging), with the count of the whole query. from holds the FROM and
+        /// WHERE clauses.
         /// </summary>
-        public static PagingDataSet<T> Page<T>(string select, string from, string orderBy, int pageIndex, int pageSize, bool ignorePaging, Func<IDataRecord, T> read, List<object> values)
+        public static PagingDataSet<T> Page<T>(string select, string from, string sortColumn, string keyColumn, SortOrder sortOrder, int pageIndex, int pageSize, bool ignorePaging, Func<IDataRecord, T> read, List<object> values)
         {
             int total = Convert.ToInt32(Scalar("SELECT COUNT(*) " + from, values.ToArray()));
-            string sql = select + " " + from + " ORDER BY " + orderBy;
+            string direction = sortOrder == SortOrder.Ascending ? " ASC" : " DESC";
+            string sql = select + " " + from + " ORDER BY " + sortColumn + direction + ", " + keyColumn + direction;
             if (!ignorePaging)
             {
                 sql += string.Format(" LIMIT @p{0} OFFSET @p{1}", values.Count, values.Count + 1);

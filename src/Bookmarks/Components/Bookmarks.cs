@@ -57,8 +57,7 @@ namespace SpaceBuilder.Bookmarks.Components
 
             // Each member names its own column; a number that names none sorts as the list marks it, by backers.
             SortBookmarksBy sortBy = Enum.IsDefined(typeof(SortBookmarksBy), query.SortBy) ? query.SortBy : SortBookmarksBy.BackerCount;
-            string direction = DataProvider.Direction(query.SortOrder);
-            PagingDataSet<Bookmark> bookmarks = DataProvider.Page(SelectBookmarks, from, sortBy + " " + direction + ", b.BookmarkID " + direction, query.PageIndex, query.PageSize, false, ReadBookmark, values);
+            PagingDataSet<Bookmark> bookmarks = DataProvider.Page(SelectBookmarks, from, sortBy.ToString(), "b.BookmarkID", query.SortOrder, query.PageIndex, query.PageSize, false, ReadBookmark, values);
             if (query.IncludeTags)
                 foreach (Bookmark bookmark in bookmarks.Records)
                     bookmark.Tags = SpaceBuilder.Components.Tags.GetBookmarkTags(bookmark.BookmarkID);
@@ -120,8 +119,7 @@ namespace SpaceBuilder.Bookmarks.Components
             if (query.PrivateType == PrivateType.NotPrivate)
                 from += " AND u.IsPrivate = 0";
 
-            string direction = DataProvider.Direction(query.SortOrder);
-            PagingDataSet<UserBookmark> userBookmarks = DataProvider.Page(SelectUserBookmarks, from, query.SortBy + " " + direction + ", u.UserBookmarkID " + direction, query.PageIndex, query.PageSize, query.IgnorePaging, ReadUserBookmark, values);
+            PagingDataSet<UserBookmark> userBookmarks = DataProvider.Page(SelectUserBookmarks, from, query.SortBy.ToString(), "u.UserBookmarkID", query.SortOrder, query.PageIndex, query.PageSize, query.IgnorePaging, ReadUserBookmark, values);
             if (query.IncludeTags)
                 foreach (UserBookmark userBookmark in userBookmarks.Records)
                     userBookmark.Tags = SpaceBuilder.Components.Tags.GetUserBookmarkTags(userBookmark.UserBookmarkID);
@@ -198,8 +196,7 @@ namespace SpaceBuilder.Bookmarks.Components
             if (query.VoteType == VoteType.Backer)
                 from += " AND v.IsBacker = 1";
 
-            string direction = DataProvider.Direction(query.SortOrder);
-            return DataProvider.Page("SELECT v.BookmarkID, v.UserID, v.Author, v.IsBacker", from, "v.CreateDate " + direction + ", v.VoteID " + direction, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
+            return DataProvider.Page("SELECT v.BookmarkID, v.UserID, v.Author, v.IsBacker", from, "v.CreateDate", "v.VoteID", query.SortOrder, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
             {
                 BookmarkVote vote = new BookmarkVote();
                 vote.BookmarkID = Convert.ToInt32(r["BookmarkID"]);
@@ -225,8 +222,7 @@ namespace SpaceBuilder.Bookmarks.Components
         {
             List<object> values = new List<object>();
             string from = "FROM BookmarkComments c WHERE c.BookmarkID = " + DataProvider.Param(values, query.BookmarkID);
-            string direction = DataProvider.Direction(query.SortOrder);
-            return DataProvider.Page("SELECT c.CommentID, c.BookmarkID, c.UserID, c.Author, c.Comment, c.CreateDate", from, "c.CreateDate " + direction + ", c.CommentID " + direction, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
+            return DataProvider.Page("SELECT c.CommentID, c.BookmarkID, c.UserID, c.Author, c.Comment, c.CreateDate", from, "c.CreateDate", "c.CommentID", query.SortOrder, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
             {
                 BookmarkComment comment = new BookmarkComment();
                 comment.CommentID = Convert.ToInt32(r["CommentID"]);

@@ -20,8 +20,7 @@ namespace SpaceBuilder.Clubs.Components
             if (query.CommenderUserID > 0)
                 from += " AND p.CommenderUserID = " + DataProvider.Param(values, query.CommenderUserID);
 
-            string direction = DataProvider.Direction(query.SortOrder);
-            return DataProvider.Page("SELECT p.PostID, p.Author, p.CommenderUserID, p.Commender, p.CommendedDate", from, "p.CommendedDate " + direction + ", p.CommendID " + direction, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
+            return DataProvider.Page("SELECT p.PostID, p.Author, p.CommenderUserID, p.Commender, p.CommendedDate", from, "p.CommendedDate", "p.CommendID", query.SortOrder, query.PageIndex, query.PageSize, query.IgnorePaging, delegate(IDataRecord r)
             {
                 CommendedPost post = new CommendedPost();
                 post.PostID = Convert.ToInt32(r["PostID"]);
