@@ -123,9 +123,8 @@ namespace SpaceBuilder.Bookmarks.Controls
         #region Bind
         void Bind()
         {
-            // The club name goes into the breadcrumb HTML without encoding. The tag name appended
-            // below is HTML-encoded.
-            string breadCrumbString = string.Format("<a href='{0}'>{1}</a> >> <a href='{2}'>圈友推荐的网摘</a>", ClubUrls.Instance().ClubDomainHome(CurrentClub.DomainName), CurrentClub.ClubName, ClubUrls.Instance().BookmarkHome(CurrentClub.DomainName));
+            // The club name and the tag name appended below are HTML-encoded.
+            string breadCrumbString = string.Format("<a href='{0}'>{1}</a> >> <a href='{2}'>圈友推荐的网摘</a>", ClubUrls.Instance().ClubDomainHome(CurrentClub.DomainName), HttpUtility.HtmlEncode(CurrentClub.ClubName), ClubUrls.Instance().BookmarkHome(CurrentClub.DomainName));
             string pageTitle = "圈友推荐的网摘";
 
             if (TagID > 0)

@@ -116,7 +116,7 @@ namespace SpaceBuilder.Bookmarks.Controls
         {
             base.OnLoad(e);
 
-            if (!Page.IsPostBack) { Bind(); }
+            Bind();
         }
 
         #endregion
@@ -168,7 +168,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         HyperLink Title = e.Item.FindControl("Title") as HyperLink;
                         if (Title != null)
                         {
-                            Title.Text = StringUtils.Trim(bookmark.Title, DisplayLength);
+                            Title.Text = HttpUtility.HtmlEncode(StringUtils.Trim(bookmark.Title, DisplayLength));
                             Title.ToolTip = bookmark.Title;
                             Title.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID);
                             Title.Attributes["target"] = "_blank";
@@ -178,7 +178,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         if (Author != null)
                         {
                             Author.CssClass = "noteMessage";
-                            Author.Text = bookmark.Author;
+                            Author.Text = HttpUtility.HtmlEncode(bookmark.Author);
                             Author.NavigateUrl = UserUrls.Instance().UserChannelHome(bookmark.UserID, UserDomainMenuType.BlogHome);
                             Author.Attributes["target"] = "_blank";
                         }

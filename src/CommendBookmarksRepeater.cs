@@ -36,14 +36,14 @@ namespace SpaceBuilder.Bookmarks.Controls
                         HyperLink owner = e.Item.FindControl("BookmarkOwner") as HyperLink;
                         if (owner != null)
                         {
-                            owner.Text = bookmark.Author;
+                            owner.Text = HttpUtility.HtmlEncode(bookmark.Author);
                             owner.NavigateUrl = UserUrls.Instance().UserChannelHome((int)bookmark.UserID, UserDomainMenuType.Bookmarks);
                         }
 
                         HyperLink name = e.Item.FindControl("BookmarkName") as HyperLink;
                         if (name != null)
                         {
-                            name.Text = StringUtils.Trim(bookmark.Title, 20);
+                            name.Text = HttpUtility.HtmlEncode(StringUtils.Trim(bookmark.Title, 20));
                             name.ToolTip = bookmark.Title;
                             name.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID);
                         }

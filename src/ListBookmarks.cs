@@ -152,9 +152,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             BookmarkQuery q = new BookmarkQuery();
             if (Category > 0)
                 q.Category = (BookmarkCategory)Category;
-            // This test checks TagName, while the filter value and the later link choice use
-            // TagName2. Keep that in mind when changing either.
-            if (!ValueHelper.IsNullOrEmpty(TagName))
+            if (!ValueHelper.IsNullOrEmpty(TagName2))
                 q.TagName = TagName2;
             q.PrivateType = PrivateType.All;
             q.IncludeTags = true;

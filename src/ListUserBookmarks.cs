@@ -107,7 +107,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
             if (pageTitle != null)
             {
-                pageTitle.Text = string.Format("{0}的网摘", CurrentDomainUser.DisplayName);
+                pageTitle.Text = string.Format("{0}的网摘", HttpUtility.HtmlEncode(CurrentDomainUser.DisplayName));
                 if (!ValueHelper.IsNullOrEmpty(BookmarkTagName))
                     pageTitle.Text += ">>" + HttpUtility.HtmlEncode(BookmarkTagName);
                 else if (Category > 0)
@@ -130,7 +130,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             UserBookmarkQuery ubq = new UserBookmarkQuery();
             ubq.UserID = CurrentDomainUser.UserID;
             if (Category > 0) ubq.Category = (BookmarkCategory)Category;
-            if (!ValueHelper.IsNullOrEmpty(TagName)) ubq.TagName = BookmarkTagName;
+            if (!ValueHelper.IsNullOrEmpty(BookmarkTagName)) ubq.TagName = BookmarkTagName;
             if (IsUserDomainOwner)
                 ubq.PrivateType = PrivateType.Any;
             else
@@ -140,7 +140,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             ubq.SortBy = SortUserBookmarksBy.CreateDate;
             ubq.SortOrder = SpaceBuilder.Components.SortOrder.Descending;
             ubq.PageSize = DisplayItemCount;
-            ubq.PageIndex = pager.PageIndex;
+            if (pager != null) ubq.PageIndex = pager.PageIndex;
 
             PagingDataSet<UserBookmark> pds = SpaceBuilder.Bookmarks.Components.Bookmarks.GetUserBookmarks(ubq, false, true);
             if (pds != null)
@@ -209,7 +209,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     HyperLink Title = e.Item.FindControl("Title") as HyperLink;
                     if (Title != null)
                     {
-                        Title.Text = StringUtils.Trim(userBookmark.Title, 40);
+                        Title.Text = HttpUtility.HtmlEncode(StringUtils.Trim(userBookmark.Title, 40));
                         Title.ToolTip = userBookmark.Title;
                         Title.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID);
                         Title.Attributes["target"] = "_blank";
@@ -230,7 +230,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (Author != null)
                     {
                         Author.CssClass = "noteMessage";
-                        Author.Text = userBookmark.Author;
+                        Author.Text = HttpUtility.HtmlEncode(userBookmark.Author);
                         Author.NavigateUrl = UserUrls.Instance().UserChannelHome(userBookmark.UserID, UserDomainMenuType.BlogHome);
                         Author.Attributes["target"] = "_blank";
                     }
@@ -252,7 +252,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
                     Literal Brief = e.Item.FindControl("Brief") as Literal;
                     if (Brief != null)
-                        Brief.Text = StringUtils.Trim(userBookmark.Brief, 120);
+                        Brief.Text = HttpUtility.HtmlEncode(StringUtils.Trim(userBookmark.Brief, 120));
 
                     Image Thumbnail = e.Item.FindControl("Thumbnail") as Image;
                     if (Thumbnail != null && !ValueHelper.IsNullOrEmpty(userBookmark.Thumbnail))
@@ -274,15 +274,15 @@ namespace SpaceBuilder.Bookmarks.Controls
                     {
                         foreach (UserTag tag in userBookmark.Tags)
                         {
-                            Tags.Text += string.Format("<a href='{0}' title='此标签有{1}人定义，共有{2}个网摘'>{3}<span class='annotation'>({4})</span></a>&nbsp;&nbsp;", ChannelUrls.Instance().ListBookmarksByTag(tag.TagName), tag.UserCount, tag.ItemCountOfSite,
-                                                    tag.TagName, tag.ItemCountOfSite);
+                            Tags.Text += string.Format("<a href='{0}' title='此标签有{1}人定义，共有{2}个网摘'>{3}<span class='annotation'>({4})</span></a>&nbsp;&nbsp;", HttpUtility.HtmlAttributeEncode(ChannelUrls.Instance().ListBookmarksByTag(tag.TagName)), tag.UserCount, tag.ItemCountOfSite,
+                                                    HttpUtility.HtmlEncode(tag.TagName), tag.ItemCountOfSite);
                         }
                     }
 
                     HyperLink BookmarkUrl = e.Item.FindControl("BookmarkUrl") as HyperLink;
                     if (BookmarkUrl != null)
                     {
-                        BookmarkUrl.Text = StringUtils.Trim(userBookmark.BookmarkUrl, 25);
+                        BookmarkUrl.Text = HttpUtility.HtmlEncode(StringUtils.Trim(userBookmark.BookmarkUrl, 25));
                         BookmarkUrl.ToolTip = userBookmark.BookmarkUrl;
                         BookmarkUrl.NavigateUrl = ChannelUrls.Instance().BookmarkRedirect(userBookmark.BookmarkID, userBookmark.BookmarkUrl);
                         BookmarkUrl.Attributes["target"] = "_blank";
@@ -371,7 +371,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     break;
                 case "Delete":
                     {
-                        if (IsUserDomainOwner)
+                        if (IsUserDomainOwner || wlContext.User.IsBookmarkAdministrator || wlContext.User.IsUserDomainAdministrator)
                         {
                             SpaceBuilder.Bookmarks.Components.Bookmarks.DeleteUserBookmark(CurrentDomainUser.UserID,
                                                                                            int.Parse((string)e.CommandArgument));

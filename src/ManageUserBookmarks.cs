@@ -113,7 +113,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         selector.Attributes["value"] = userBookmark.UserBookmarkID.ToString();
 
                     HyperLink title = (HyperLink)e.Item.FindControl("Title");
-                    title.Text = userBookmark.Title;
+                    title.Text = HttpUtility.HtmlEncode(userBookmark.Title);
                     title.ToolTip = userBookmark.Title;
                     title.NavigateUrl = ChannelUrls.Instance().ShowBookmark((int)userBookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
                     title.Attributes["target"] = "_blank";

@@ -351,7 +351,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         SpaceBuilder.Components.Tags.CreateUserTag(tag);
                         // TagID is read after CreateUserTag, which is expected to fill it.
                         // Duplicate names typed in one entry each produce a list item.
-                        ListItem li = new ListItem(tag.TagName, tag.TagID.ToString(), true);
+                        ListItem li = new ListItem(HttpUtility.HtmlEncode(tag.TagName), tag.TagID.ToString(), true);
                         li.Selected = true;
                         this.tags.Items.Add(li);
                     }

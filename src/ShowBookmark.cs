@@ -250,7 +250,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     {
                         commendToMyClubButton.Url = ChannelUrls.Instance().CommendPostToClub(ApplicationType.Bookmark, bookmark.BookmarkID);
                     }
-                    else
+                    else if (commendToMyClubButton != null)
                         commendToMyClubButton.Visible = false;
 
 					//判断是否投票
@@ -292,7 +292,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
 					if( title != null )
 					{
-						title.Text = StringUtils.Trim( bookmark.Title, 40 );
+						title.Text = HttpUtility.HtmlEncode( StringUtils.Trim( bookmark.Title, 40 ) );
 						title.ToolTip = bookmark.Title;
 						title.NavigateUrl = ChannelUrls.Instance().BookmarkRedirect( bookmark.BookmarkID, bookmark.BookmarkUrl );
 						title.Attributes["target"] = "_blank";
@@ -310,7 +310,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
 					if( bookmarkTitle != null )
 					{
-						bookmarkTitle.Text = string.Format( "网摘:{0}", bookmark.Title );
+						bookmarkTitle.Text = string.Format( "网摘:{0}", HttpUtility.HtmlEncode( bookmark.Title ) );
 					}
 					string pageTitle = string.Format( "{0} - 网摘 - {1}", bookmark.Title, Globals.SiteName );
 					Header.AddTitle( pageTitle, Context );
@@ -318,7 +318,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					if( author != null )
 					{
 						author.CssClass = "noteMessage";
-						author.Text = bookmark.Author;
+						author.Text = HttpUtility.HtmlEncode( bookmark.Author );
 						author.NavigateUrl = UserUrls.Instance().UserChannelHome( bookmark.UserID, UserDomainMenuType.Bookmarks );
 						author.Attributes["target"] = "_blank";
 					}
@@ -335,7 +335,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 						}
 					}
 
-					if( brief != null )brief.Text = bookmark.Brief;
+					if( brief != null )brief.Text = HttpUtility.HtmlEncode( bookmark.Brief );
 
 					if( thumbnail != null && !ValueHelper.IsNullOrEmpty( bookmark.Thumbnail ) )
 					{
@@ -357,10 +357,10 @@ namespace SpaceBuilder.Bookmarks.Controls
 							tags.Text += string.Format
 							(
 									"<a href='{0}' title='此标签有{1}人定义，共有{2}个网摘'>{3}<span class='annotation'>({4})</span></a>&nbsp;&nbsp;"
-								, ChannelUrls.Instance().ListBookmarksByTag( userTag.TagName )
+								, HttpUtility.HtmlAttributeEncode( ChannelUrls.Instance().ListBookmarksByTag( userTag.TagName ) )
                                 , userTag.UserCount
                                 , userTag.ItemCountOfSite
-                                , userTag.TagName
+                                , HttpUtility.HtmlEncode( userTag.TagName )
 								, userTag.ItemCountOfSite
 							);							
 						}
@@ -368,7 +368,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
 					if( bookmarkUrl != null )
 					{
-						bookmarkUrl.Text = StringUtils.Trim( bookmark.BookmarkUrl, 30 );
+						bookmarkUrl.Text = HttpUtility.HtmlEncode( StringUtils.Trim( bookmark.BookmarkUrl, 30 ) );
 						bookmarkUrl.ToolTip = bookmark.BookmarkUrl;
 						bookmarkUrl.NavigateUrl = ChannelUrls.Instance().BookmarkRedirect( bookmark.BookmarkID, bookmark.BookmarkUrl );
 					}
@@ -401,7 +401,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					}
 				}
 
-				if( bookmark != null )
+				if( bookmark != null && !Page.IsPostBack )
 					Views.AddWebCount( ViewObject.Bookmark, bookmark.BookmarkID );
 			}
 
@@ -451,7 +451,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (author != null)
                     {
                         author.CssClass = "noteMessage";
-                        author.Text = comment.Author;
+                        author.Text = HttpUtility.HtmlEncode(comment.Author);
                         author.NavigateUrl = UserUrls.Instance().UserChannelHome(comment.UserID, UserDomainMenuType.Comments);
                         author.Attributes["target"] = "_blank";
                     }
@@ -506,7 +506,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 		private void SaveCommentButton_Click( object sender, EventArgs e )
 		{
 			//发表评论
-			if( HtmlUtils.StripAllTags( comment.Text, true ).Length > UserDomainConfiguration.Instance().MaxLengthPerReply )
+			if( wlContext.User.IsAnonymous || comment.Text.Trim().Length == 0 || HtmlUtils.StripAllTags( comment.Text, true ).Length > UserDomainConfiguration.Instance().MaxLengthPerReply )
 			{
 				return;
 			}

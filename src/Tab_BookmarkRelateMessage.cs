@@ -208,7 +208,8 @@ namespace SpaceBuilder.Bookmarks.Controls
                 
                 #region 累加浏览次数
 
-                Views.AddWebCount(ViewObject.Bookmark, bookmark.BookmarkID);
+                if (!Page.IsPostBack)
+                    Views.AddWebCount(ViewObject.Bookmark, bookmark.BookmarkID);
 
                 #endregion
             }
@@ -280,7 +281,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					if (UserName != null)
 					{
 						UserName.CssClass = "noteMessage";
-						UserName.Text = comment.Author;
+						UserName.Text = HttpUtility.HtmlEncode(comment.Author);
 						UserName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)comment.UserID, UserDomainMenuType.IndexHome);
                         UserName.Attributes["target"] = "_blank";
 					}
@@ -328,7 +329,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (userName != null)
                     {
                         userName.Attributes["target"] = "_blank";
-                        userName.Text = userBookmark.Author;
+                        userName.Text = HttpUtility.HtmlEncode(userBookmark.Author);
                         userName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)userBookmark.UserID, UserDomainMenuType.Bookmarks);
                     }
 
@@ -383,7 +384,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     {
                         showedBackers++;
 
-                        backerName.Text = bookmarkVote.Author;
+                        backerName.Text = HttpUtility.HtmlEncode(bookmarkVote.Author);
                         backerName.Attributes["target"] = "_blank";
                         backerName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)bookmarkVote.UserID, UserDomainMenuType.IndexHome);
 
@@ -417,7 +418,8 @@ namespace SpaceBuilder.Bookmarks.Controls
 
         private void SaveCommentButton_Click(object sender, EventArgs e)
         {
-
+            if (wlContext.User.IsAnonymous || comment.Text.Trim().Length == 0)
+                return;
             BookmarkComment newComment = new BookmarkComment();
             newComment.BookmarkID = BookmarkID;
             newComment.UserID = wlContext.User.UserID;

@@ -91,11 +91,11 @@ namespace Bookmarks.Tests
         [Fact]
         public void ChannelShowsTheSitesRecommendedBookmarks()
         {
-            int id = site.Add(site.As("admin"), "推荐给全站的");
+            int id = site.Add(site.As("admin"), "推荐给全站的 R&D");
             site.Sql("INSERT INTO CommendedItems (CommendType, ItemID, CommendedDate) VALUES (1, " + id + ", datetime('now'));");
 
             Browser visitor = site.As(null).Get("/Bookmarks/Default.aspx");
-            Assert.Matches("CommendBookmarks_ctl\\d+_BookmarkName_\\d+\" title=\"推荐给全站的\" href=\"/Bookmarks/Show.aspx\\?BookmarkID=" + id + "\"", visitor.Html);
+            Assert.Matches("CommendBookmarks_ctl\\d+_BookmarkName_\\d+\" title=\"推荐给全站的 R&amp;D\" href=\"/Bookmarks/Show.aspx\\?BookmarkID=" + id + "\">推荐给全站的 R&amp;D</a>", visitor.Html);
             Assert.Matches("CommendBookmarks_ctl\\d+_BookmarkOwner_\\d+\" href=\"/User/Bookmarks.aspx\\?UserDomainName=admin\">管理员</a>", visitor.Html);
         }
     }

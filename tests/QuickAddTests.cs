@@ -29,12 +29,13 @@ namespace Bookmarks.Tests
         public void SavingStoresTheFormWithTickedAndNewTags()
         {
             Browser alice = site.As("alice");
-            site.Add(alice, "旧标签的", "已有标签");
+            site.Add(alice, "旧标签的", "已有标签 Q&A");
             alice.Get("/Bookmarks/QuickAdd.aspx?Title=" + WebUtility.UrlEncode("新的网摘") + "&Url=http://quickadd.example/&Excerpt=" + WebUtility.UrlEncode("摘要内容") + "&Category=61");
             Assert.Contains("value=\"新的网摘\"", alice.Html);
             Assert.Contains("value=\"http://quickadd.example/\"", alice.Html);
             Assert.Contains("摘要内容</textarea>", alice.Html);
             Assert.Contains("value=\"61\" checked=\"checked\"", alice.Html);
+            Assert.Contains(">Q&amp;A</label>", alice.Html);
             Match existing = Regex.Match(alice.Html, "name=\"(QuickAdd\\$Skin\\$Tags\\$\\d+)\" value=\"(\\d+)\" /><label[^>]*>已有标签<");
 
             alice.Post(alice.Target("QuickAdd_Skin_SaveButton"), new Dictionary<string, string>

@@ -33,6 +33,12 @@ namespace Bookmarks.Tests
             Assert.Contains("<title>详情页 - 网摘 - 空间社区</title>", Regex.Replace(visitor.Html, "\\s*(<|>)\\s*", "$1"));
             visitor.Get("/Bookmarks/Show.aspx?BookmarkID=" + id);
             Assert.Contains("累计点击:1 今日点击:1", visitor.Html);
+
+            visitor.Get("/Bookmarks/Show.aspx?BookmarkID=" + site.Add(site.As("admin"), "转义 &lt;br&gt; 的写法", "R&D", 21, false, "简介 &lt;p&gt;"));
+            Assert.Contains("<h2>网摘:转义 &amp;lt;br&amp;gt; 的写法</h2>", visitor.Html);
+            Assert.Contains("<title>转义 &amp;lt;br&amp;gt; 的写法 - 网摘 - 空间社区</title>", Regex.Replace(visitor.Html, "\\s*(<|>)\\s*", "$1"));
+            Assert.Contains("<p>简介 &amp;lt;p&amp;gt;</p>", visitor.Html);
+            Assert.Contains(">R&amp;D<span class='annotation'>(1)</span>", visitor.Html);
         }
 
         [Fact]
@@ -74,7 +80,7 @@ namespace Bookmarks.Tests
         }
 
         [Fact]
-        public void AnonymousVisitorsCannotComment()
+        public void AnonymousVisitorsAndEmptyCommentsAreNotSaved()
         {
             int id = site.Add(site.As("admin"), "匿名评论");
             Browser visitor = site.As(null).Get("/Bookmarks/Show.aspx?BookmarkID=" + id);
@@ -82,6 +88,13 @@ namespace Bookmarks.Tests
             Assert.Contains("name=\"Bookmark$Skin$Comment\" disabled=\"disabled\"", visitor.Html);
             Comment(visitor, id, "匿名的评论");
             Assert.DoesNotContain("匿名的评论", site.As("admin").Get("/Bookmarks/Show.aspx?BookmarkID=" + id).Html);
+
+            Browser bob = site.As("bob");
+            Comment(bob, id, " ");
+            bob.Get("/Bookmarks/Show.aspx?BookmarkID=" + id).Lapsed().Post("Bookmark$Skin$SaveCommentButton", new Dictionary<string, string> { ["Bookmark$Skin$Comment"] = "登录过期后的评论" });
+            Browser admin = site.As("admin").Get("/Bookmarks/Show.aspx?BookmarkID=" + id);
+            Assert.Contains("<h2>网摘:匿名评论</h2>", admin.Html);
+            Assert.DoesNotContain("<div class=\"comment\">", admin.Html);
         }
 
         [Fact]
@@ -96,6 +109,9 @@ namespace Bookmarks.Tests
             string tab = "/Bookmarks/RelateMessages.aspx?BookmarkID=" + id + "&ShowMode=";
             Browser visitor = site.As(null).Get(tab + "1");
             Assert.Contains("<p>标签页的评论</p>", visitor.Html);
+            Browser bob = site.As("bob").Get(tab + "1").Post("RelateMessages$Skin$SaveCommentButton", new Dictionary<string, string> { ["RelateMessages$Skin$Comment"] = "" });
+            bob.Get(tab + "1").Lapsed().Post("RelateMessages$Skin$SaveCommentButton", new Dictionary<string, string> { ["RelateMessages$Skin$Comment"] = "登录过期后的评论" });
+            Assert.Single(Regex.Matches(visitor.Get(tab + "1").Html, "<div class=\"comment\">"));
             Assert.DoesNotContain("BookmarkUsersDiv", visitor.Html);
             visitor.Get(tab + "2");
             Assert.Matches("_BookmarkUser_\\d+\" target=\"_blank\" href=\"/User/Bookmarks.aspx\\?UserDomainName=admin\">管理员</a>", visitor.Html);

@@ -63,13 +63,13 @@ namespace Bookmarks.Tests
         }
 
         /// <summary>Saves a new URL through QuickAdd as the browser's user (an administrator) and returns its BookmarkID.</summary>
-        public int Add(Browser browser, string title, string newTags = "", int category = 21, bool isPrivate = false)
+        public int Add(Browser browser, string title, string newTags = "", int category = 21, bool isPrivate = false, string excerpt = "")
         {
-            browser.Get("/Bookmarks/QuickAdd.aspx?Url=http://" + Guid.NewGuid().ToString("N") + ".example/&Category=" + category + "&Title=" + Uri.EscapeDataString(title));
+            browser.Get("/Bookmarks/QuickAdd.aspx?Url=http://" + Guid.NewGuid().ToString("N") + ".example/&Category=" + category + "&Title=" + Uri.EscapeDataString(title) + "&Excerpt=" + Uri.EscapeDataString(excerpt));
             browser.Post(browser.Target("QuickAdd_Skin_SaveButton"), new Dictionary<string, string> { ["QuickAdd$Skin$NewTags"] = newTags, ["QuickAdd$Skin$IsPrivate"] = isPrivate ? "false" : "true" });
             Assert.Contains("网摘添加成功", browser.Html);
             browser.Get("/Bookmarks/Default.aspx?SortBy=1");
-            return int.Parse(Regex.Match(browser.Html, "title=\"" + Regex.Escape(title) + "\" target=\"_blank\" href=\"/Bookmarks/Show.aspx\\?BookmarkID=(\\d+)\"").Groups[1].Value);
+            return int.Parse(Regex.Match(browser.Html, "title=\"" + Regex.Escape(WebUtility.HtmlEncode(title)) + "\" target=\"_blank\" href=\"/Bookmarks/Show.aspx\\?BookmarkID=(\\d+)\"").Groups[1].Value);
         }
 
         /// <summary>Runs SQL on the site's database (for the rows that only another module writes).</summary>
@@ -135,6 +135,12 @@ namespace Bookmarks.Tests
                 form[field.Key] = field.Value;
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form method=\"post\" action=\"([^\"]*)\"").Groups[1].Value);
             return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = new FormUrlEncodedContent(form) });
+        }
+
+        /// <summary>The same page in a browser whose sign-in has lapsed: no cookies.</summary>
+        public Browser Lapsed()
+        {
+            return new Browser(site) { Html = Html, Url = Url };
         }
 
         /// <summary>The UniqueID that the page's link with this id posts back.</summary>

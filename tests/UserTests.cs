@@ -40,7 +40,7 @@ namespace Bookmarks.Tests
         {
             Browser admin = site.As("admin");
             site.Add(admin, "游戏收藏", "", 51);
-            site.Add(admin, "标签收藏", "空间标签");
+            site.Add(admin, "标签收藏", "空间标签 S&P");
 
             Browser visitor = site.As(null).Get("/User/Bookmarks.aspx?UserDomainName=admin&Category=51");
             Assert.Contains("<h2>管理员的网摘>>游戏</h2>", visitor.Html);
@@ -50,17 +50,20 @@ namespace Bookmarks.Tests
             Assert.Contains("<h2>管理员的网摘>>空间标签</h2>", visitor.Html);
             Assert.Contains("title=\"标签收藏\"", visitor.Html);
             Assert.DoesNotContain("游戏收藏", visitor.Html);
+            Assert.Contains(">S&amp;P<span class='annotation'>(1)</span>", visitor.Html);
         }
 
         [Fact]
-        public void OwnerDeletesHisOwnSave()
+        public void OwnerAndBookmarkAdministratorsDeleteSaves()
         {
-            Browser alice = site.As("alice");
-            int id = site.Add(alice, "要删除的收藏");
+            Browser alice = site.As("alice"), admin = site.As("admin");
+            int id = site.Add(alice, "要删除的收藏"), other = site.Add(alice, "管理员删除的收藏");
             alice.Get("/User/Bookmarks.aspx?UserDomainName=alice");
             alice.Post(alice.InItem(id, "DeleteButton"));
             Assert.DoesNotContain("要删除的收藏", alice.Html);
             Assert.Contains("<h2>网摘:要删除的收藏</h2>", site.As("admin").Get("/Bookmarks/Show.aspx?BookmarkID=" + id).Html);
+            admin.Get("/User/Bookmarks.aspx?UserDomainName=alice").Post(admin.InItem(other, "DeleteButton"));
+            Assert.DoesNotContain("管理员删除的收藏", admin.Html);
         }
 
         [Fact]
@@ -109,6 +112,9 @@ namespace Bookmarks.Tests
             admin.Post("ManageBookmarks$Skin$BatchDeleteButton", new Dictionary<string, string> { [selector.Groups[1].Value] = "on" });
             Assert.DoesNotContain("title=\"管理00\"", admin.Html);
             Assert.DoesNotContain("管理00", site.As("admin").Get("/User/Bookmarks.aspx?UserDomainName=admin").Html);
+
+            site.Add(admin, "管理 R&D", "ｚｚ");
+            Assert.Contains(">管理 R&amp;D</a>", admin.Get("/User/ManageBookmarks.aspx?UserDomainName=admin").Html);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.UI.WebControls;
 using SpaceBuilder.Components;
 
@@ -14,7 +15,7 @@ namespace SpaceBuilder.Tags.Controls
         {
             Items.Clear();
             foreach (UserTag tag in SpaceBuilder.Components.Tags.GetUserTags(UserID, TagType, false, false))
-                Items.Add(new ListItem(tag.TagName, tag.TagID.ToString()));
+                Items.Add(new ListItem(HttpUtility.HtmlEncode(tag.TagName), tag.TagID.ToString()));
         }
     }
 }
