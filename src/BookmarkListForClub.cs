@@ -421,7 +421,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         {
                             commender.Text = HttpUtility.HtmlEncode(StringUtils.Trim(cp.Commender, 20));
                             commender.ToolTip = "查看 " + cp.Commender + " 的空间";
-                            commender.NavigateUrl = UserUrls.Instance().UserChannelHome(cp.CommenderUserID, UserDomainMenuType.Posts);
+                            commender.NavigateUrl = UserUrls.Instance().UserChannelHome(cp.CommenderUserID, UserDomainMenuType.Post);
                             commender.Attributes["target"] = "_blank";
                         }
 

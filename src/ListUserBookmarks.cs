@@ -120,7 +120,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             {
                 BookmarkVoteQuery voteQuery = new BookmarkVoteQuery();
                 voteQuery.UserID = wlContext.User.UserID;
-                voteQuery.SortBy = SortBookmarkVotesBy.CreateDate;
+                voteQuery.SortBy = SortBookmarkVotesBy.VoteDate;
                 voteQuery.SortOrder = SpaceBuilder.Components.SortOrder.Descending;
                 voteQuery.PageSize = 500;
                 voteQuery.IgnorePaging = true;
@@ -132,9 +132,9 @@ namespace SpaceBuilder.Bookmarks.Controls
             if (Category > 0) ubq.Category = (BookmarkCategory)Category;
             if (!ValueHelper.IsNullOrEmpty(BookmarkTagName)) ubq.TagName = BookmarkTagName;
             if (IsUserDomainOwner)
-                ubq.PrivateType = PrivateType.Any;
+                ubq.PrivateType = PrivateType.All;
             else
-                ubq.PrivateType = PrivateType.NotPrivate;
+                ubq.PrivateType = PrivateType.Public;
 
             ubq.IncludeTags = true;
             ubq.SortBy = SortUserBookmarksBy.CreateDate;

@@ -215,7 +215,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					{
 						BookmarkVoteQuery query = new BookmarkVoteQuery();
 						query.UserID = wlContext.User.UserID;
-						query.SortBy = SortBookmarkVotesBy.CreateDate;
+						query.SortBy = SortBookmarkVotesBy.VoteDate;
 						query.SortOrder = SortOrder.Descending;
 						query.PageSize = 500;
 						query.IgnorePaging = true;
@@ -396,7 +396,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 						{
 							commendButton.Visible = true;
 							commendButton.Text = "管理员推荐";
-							commendButton.Url = GlobalUrls.Instance().CreateCommendedItem( CommendType.Bookmarks, bookmark.BookmarkID );
+							commendButton.Url = GlobalUrls.Instance().CreateCommendedItem( CommendType.Bookmark, bookmark.BookmarkID );
 						}
 					}
 				}

@@ -146,7 +146,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                 {
                     BookmarkVoteQuery voteQuery = new BookmarkVoteQuery();
                     voteQuery.UserID = wlContext.User.UserID;
-                    voteQuery.SortBy = SortBookmarkVotesBy.VoteTime;
+                    voteQuery.SortBy = SortBookmarkVotesBy.VoteDate;
                     voteQuery.SortOrder = SortOrder.Descending;
                     voteQuery.PageSize = 500;
                     voteQuery.IgnorePaging = true;

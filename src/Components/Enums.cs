@@ -9,17 +9,14 @@ namespace SpaceBuilder.Components
     /// <summary>The kind of item recommended on the site.</summary>
     public enum CommendType
     {
-        Bookmark = 1,
-        Bookmarks = Bookmark
+        Bookmark = 1
     }
 
-    /// <summary>Which saves a query keeps: All and Any keep every one, NotPrivate and Public the public ones.</summary>
+    /// <summary>Which saves a query keeps: All keeps every one, Public the public ones.</summary>
     public enum PrivateType
     {
         All = 0,
-        Any = All,
-        NotPrivate = 1,
-        Public = NotPrivate
+        Public = 1
     }
 
     public enum SBExceptionType
@@ -46,7 +43,6 @@ namespace SpaceBuilder.Components
         IndexHome,
         BlogHome,
         Post,
-        Posts = Post,
         Comments,
         Bookmarks
     }

@@ -52,7 +52,7 @@ namespace SpaceBuilder.Bookmarks.Components
                 from += " AND b.Category = " + DataProvider.Param(values, (int)query.Category);
             if (!string.IsNullOrEmpty(query.TagName))
                 from += " AND EXISTS (SELECT 1 FROM UserBookmarks u JOIN UserBookmarkTags x ON x.UserBookmarkID = u.UserBookmarkID JOIN UserTags t ON t.TagID = x.TagID WHERE u.BookmarkID = b.BookmarkID AND t.TagName = " + DataProvider.Param(values, query.TagName) + ")";
-            if (query.PrivateType == PrivateType.NotPrivate)
+            if (query.PrivateType == PrivateType.Public)
                 from += " AND EXISTS (SELECT 1 FROM UserBookmarks u WHERE u.BookmarkID = b.BookmarkID AND u.IsPrivate = 0)";
 
             // Each member names its own column; a number that names none sorts as the list marks it, by backers.
@@ -116,7 +116,7 @@ namespace SpaceBuilder.Bookmarks.Components
                 from += " AND u.Category = " + DataProvider.Param(values, (int)query.Category);
             if (!string.IsNullOrEmpty(query.TagName))
                 from += " AND EXISTS (SELECT 1 FROM UserBookmarkTags x JOIN UserTags t ON t.TagID = x.TagID WHERE x.UserBookmarkID = u.UserBookmarkID AND t.TagName = " + DataProvider.Param(values, query.TagName) + ")";
-            if (query.PrivateType == PrivateType.NotPrivate)
+            if (query.PrivateType == PrivateType.Public)
                 from += " AND u.IsPrivate = 0";
 
             PagingDataSet<UserBookmark> userBookmarks = DataProvider.Page(SelectUserBookmarks, from, query.SortBy.ToString(), "u.UserBookmarkID", query.SortOrder, query.PageIndex, query.PageSize, query.IgnorePaging, ReadUserBookmark, values);
@@ -184,7 +184,7 @@ namespace SpaceBuilder.Bookmarks.Components
 
         #region Votes
 
-        /// <summary>The votes, the latest first unless asked otherwise (every SortBy member means the vote's date).</summary>
+        /// <summary>The votes by the date of the vote, the latest first unless asked otherwise.</summary>
         public static PagingDataSet<BookmarkVote> GetBookmarkVotes(BookmarkVoteQuery query)
         {
             List<object> values = new List<object>();

@@ -19,12 +19,9 @@ namespace SpaceBuilder.Bookmarks.Components
         CreateDate
     }
 
-    /// <summary>Every member orders by the date of the vote.</summary>
     public enum SortBookmarkVotesBy
     {
-        VoteDate,
-        CreateDate = VoteDate,
-        VoteTime = VoteDate
+        VoteDate
     }
 
     /// <summary>Sent as the SortBy number of the channel's list, which takes only numbers above 0.</summary>
