@@ -3,6 +3,7 @@ using System.Web.UI.WebControls;
 using MiroVel.Framework.Collections; 
 
 
+using SpaceBuilder.Bookmarks.Components;
 using SpaceBuilder.Components;
 using SpaceBuilder.Controls;
 using SpaceBuilder.Controls.BaseClasses;
@@ -76,15 +77,15 @@ namespace SpaceBuilder.Bookmarks.Controls
             // The numbers passed here must match the IDs in the skin, so adding a category means a
             // new field, a lookup and a line here.
             this.category0.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(0);
-            this.category11.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(11);
-            this.category21.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(21);
-            this.category22.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(22);
-            this.category23.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(23);
-            this.category24.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(24);
-            this.category25.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(25);
-            this.category51.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(51);
-            this.category61.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(61);
-            this.category71.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory(71);
+            this.category11.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Site);
+            this.category21.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Article);
+            this.category22.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Picture);
+            this.category23.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Video);
+            this.category24.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Music);
+            this.category25.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Flash);
+            this.category51.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Game);
+            this.category61.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Book);
+            this.category71.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)BookmarkCategory.Product);
 
         }
     }

@@ -211,7 +211,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         if (backerCount != null)
                         {
                             backerCount.Text = string.Format("<span class='label3'>{0}</span><br/><span class='noteMessage'>人支持</span>", b.BackerCount);
-                            backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, 3);
+                            backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, (int)BookmarkShowMode.Backers);
                         }
 
 
@@ -344,14 +344,14 @@ namespace SpaceBuilder.Bookmarks.Controls
                         if (commentCount != null)
                         {
                             commentCount.Text = string.Format("评论({0})", b.CommentCount);
-                            commentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, 1);
+                            commentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, (int)BookmarkShowMode.Comments);
                         }
 
                         HyperLink userCount = e.Item.FindControl("UserCount") as HyperLink;
                         if (userCount != null)
                         {
                             userCount.Text = string.Format("共有 {0} 人收藏", b.UserCount);
-                            userCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, 2);
+                            userCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(b.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
                         }
 
 

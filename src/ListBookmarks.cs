@@ -268,7 +268,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (backerCount != null)
                     {
                         backerCount.Text = string.Format("<span class='label3'>{0}</span><br/><span class='noteMessage'>人支持</span>", bookmark.BackerCount);
-                        backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, 3);
+                        backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, (int)BookmarkShowMode.Backers);
                     }
                     #endregion
                     #region 投票
@@ -374,13 +374,13 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (commentCount != null)
                     {
                         commentCount.Text = string.Format("评论({0})", bookmark.CommentCount);
-                        commentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, 1);
+                        commentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, (int)BookmarkShowMode.Comments);
                     }
                     HyperLink userCount = e.Item.FindControl("UserCount") as HyperLink;
                     if (userCount != null)
                     {
                         userCount.Text = string.Format("共有 {0} 人收藏", bookmark.UserCount);
-                        userCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, 2);
+                        userCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(bookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
                     }
                     Literal hitTimes = e.Item.FindControl("HitTimes") as Literal;
                     if (hitTimes != null)

@@ -175,7 +175,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         {
                             BackerCount.Visible = true;
                             BackerCount.Text = string.Format("<span class='label3'>{0}</span><br/><span class='noteMessage'>人支持</span>", userBookmark.Bookmark.BackerCount);
-                            BackerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, 3);
+                            BackerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, (int)BookmarkShowMode.Backers);
                         }
                         
                         LinkButton VoteButton = e.Item.FindControl("VoteButton") as LinkButton;
@@ -292,14 +292,14 @@ namespace SpaceBuilder.Bookmarks.Controls
                     if (CommentCount != null)
                     {
                         CommentCount.Text = string.Format("评论({0})", userBookmark.Bookmark.CommentCount);
-                        CommentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, 1);
+                        CommentCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, (int)BookmarkShowMode.Comments);
                     }
 
                     HyperLink UserCount = e.Item.FindControl("UserCount") as HyperLink;
                     if (UserCount != null)
                     {
                         UserCount.Text = string.Format("共有 {0} 人收藏", userBookmark.Bookmark.UserCount);
-                        UserCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, 2);
+                        UserCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
                     }
 
                     Literal HitTimes = e.Item.FindControl("HitTimes") as Literal;

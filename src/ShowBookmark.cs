@@ -244,7 +244,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					if( backerCount != null )
 					{
 						backerCount.Text = string.Format("<span class='label3'>{0}</span><br/><span class='noteMessage'>人支持</span>", bookmark.BackerCount);
-						backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark( BookmarkID, 3 );
+						backerCount.NavigateUrl = ChannelUrls.Instance().ShowBookmark( BookmarkID, (int)BookmarkShowMode.Backers );
 					}
                     if (commendToMyClubButton != null && SBConfiguration.Instance().EnableClub)
                     {
@@ -281,13 +281,13 @@ namespace SpaceBuilder.Bookmarks.Controls
 					if( usersButton2 != null )
 					{
 						usersButton2.Title = string.Format( "共有{0}人收藏", bookmark.UserCount );
-						usersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, 2 );
+						usersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers );
 					}
 
 					if( backersButton2 != null )
 					{
 						backersButton2.Title = string.Format( "共有{0}人支持", bookmark.BackerCount );
-						backersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, 3 );
+						backersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.Backers );
 					}
 
 					if( title != null )
