@@ -33,7 +33,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             // The item values are the enum's integer values as text, so parsing and casting
             // recovers the category.
             get { return (BookmarkCategory)int.Parse(base.SelectedValue); }
-            set { base.SelectedValue = ((int)(value)).ToString(); }
+            set { base.SelectedValue = ((int)value).ToString(); }
         }
     }
 }

@@ -313,7 +313,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         {
                             // Shows the category's word from the wordbook, or an empty string when
                             // none is found.
-                            category.Text = ValueHelper.SafeWordValue(Wordbook.Instance().BookmarkCategory, ((int)b.Category), string.Empty);
+                            category.Text = ValueHelper.SafeWordValue(Wordbook.Instance().BookmarkCategory, (int)b.Category, string.Empty);
                             category.NavigateUrl = ChannelUrls.Instance().ListBookmarksByCategory((int)b.Category);
                         }
 

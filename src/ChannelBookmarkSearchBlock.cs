@@ -40,9 +40,9 @@ namespace SpaceBuilder.Bookmarks.Controls
 
         protected override void AttachChildControls()
         {
-            postKeyword = (this.FindControl("PostKeyword") as TextBox);
+            postKeyword = this.FindControl("PostKeyword") as TextBox;
 
-            searchButton = (this.FindControl("SearchButton") as Button);
+            searchButton = this.FindControl("SearchButton") as Button;
             searchButton.Click += new EventHandler(SearchButton_Click);
         }
 

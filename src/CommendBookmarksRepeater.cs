@@ -37,7 +37,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         if (owner != null)
                         {
                             owner.Text = HttpUtility.HtmlEncode(bookmark.Author);
-                            owner.NavigateUrl = UserUrls.Instance().UserChannelHome((int)bookmark.UserID, UserDomainMenuType.Bookmarks);
+                            owner.NavigateUrl = UserUrls.Instance().UserChannelHome(bookmark.UserID, UserDomainMenuType.Bookmarks);
                         }
 
                         HyperLink name = e.Item.FindControl("BookmarkName") as HyperLink;

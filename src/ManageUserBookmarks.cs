@@ -43,19 +43,19 @@ namespace SpaceBuilder.Bookmarks.Controls
 
         protected override void AttachChildControls()
         {
-            pageTitle = (this.FindControl("PageTitle") as Literal);
+            pageTitle = this.FindControl("PageTitle") as Literal;
             pageTitle.Text = "管理网摘";
             SetPageTitle("管理网摘");
 
-            createButton = (this.FindControl("CreateButton") as HyperLink);
-            manageTagsButton = (this.FindControl("ManageTagsButton") as HyperLink);
+            createButton = this.FindControl("CreateButton") as HyperLink;
+            manageTagsButton = this.FindControl("ManageTagsButton") as HyperLink;
 
-            batchDeleteButton = (this.FindControl("BatchDeleteButton") as LinkButton);
+            batchDeleteButton = this.FindControl("BatchDeleteButton") as LinkButton;
             batchDeleteButton.Click += new EventHandler(BatchDeleteButton_Click);
 
             repeaterList = (Repeater)this.FindControl("RepeaterList");
 
-            pager = (this.FindControl("Pager") as PostBackPager);
+            pager = this.FindControl("Pager") as PostBackPager;
             pager.PageIndexChanged += new PagerEventHandler(pager_PageIndexChanged);
 
             if (repeaterList != null)
@@ -115,7 +115,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     HyperLink title = (HyperLink)e.Item.FindControl("Title");
                     title.Text = HttpUtility.HtmlEncode(userBookmark.Title);
                     title.ToolTip = userBookmark.Title;
-                    title.NavigateUrl = ChannelUrls.Instance().ShowBookmark((int)userBookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
+                    title.NavigateUrl = ChannelUrls.Instance().ShowBookmark(userBookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers);
                     title.Attributes["target"] = "_blank";
 
                     Literal rate = e.Item.FindControl("Rate") as Literal;

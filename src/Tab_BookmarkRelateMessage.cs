@@ -87,45 +87,45 @@ namespace SpaceBuilder.Bookmarks.Controls
 
         protected override void AttachChildControls()
         {
-            backerCount = (this.FindControl("BackerCount") as HyperLink);
+            backerCount = this.FindControl("BackerCount") as HyperLink;
 
-            voteButton = (this.FindControl("VoteButton") as LinkButton);
+            voteButton = this.FindControl("VoteButton") as LinkButton;
             if (voteButton != null)
             {
                 voteButton.Click += new EventHandler(VoteButton_Click);
             }
 
-            isVoted = (this.FindControl("IsVoted") as Literal);
-            isVotedDiv = (this.FindControl("IsVotedDiv") as HtmlContainerControl);
-            title = (this.FindControl("Title") as HyperLink);
-            author = (this.FindControl("Author") as HyperLink);
-            createDate = (this.FindControl("CreateDate") as Literal);
-            copyButton = (this.FindControl("CopyButton") as HyperLink);
-            thumbnail = (this.FindControl("Thumbnail") as Image);
-            brief = (this.FindControl("Brief") as Literal);
-            category = (this.FindControl("Category") as HyperLink);
-            tags = (this.FindControl("Tags") as Literal);
-            bookmarkUrl = (this.FindControl("BookmarkUrl") as HyperLink);
-            hitTimes = (this.FindControl("HitTimes") as Literal);
-            dayHitTimes = (this.FindControl("DayHitTimes") as Literal);
-            updateButton = (this.FindControl("UpdateButton") as HyperLink);
-            deleteButton = (this.FindControl("DeleteButton") as LinkButton);
+            isVoted = this.FindControl("IsVoted") as Literal;
+            isVotedDiv = this.FindControl("IsVotedDiv") as HtmlContainerControl;
+            title = this.FindControl("Title") as HyperLink;
+            author = this.FindControl("Author") as HyperLink;
+            createDate = this.FindControl("CreateDate") as Literal;
+            copyButton = this.FindControl("CopyButton") as HyperLink;
+            thumbnail = this.FindControl("Thumbnail") as Image;
+            brief = this.FindControl("Brief") as Literal;
+            category = this.FindControl("Category") as HyperLink;
+            tags = this.FindControl("Tags") as Literal;
+            bookmarkUrl = this.FindControl("BookmarkUrl") as HyperLink;
+            hitTimes = this.FindControl("HitTimes") as Literal;
+            dayHitTimes = this.FindControl("DayHitTimes") as Literal;
+            updateButton = this.FindControl("UpdateButton") as HyperLink;
+            deleteButton = this.FindControl("DeleteButton") as LinkButton;
             if (deleteButton != null)
             {
                 deleteButton.Click += new EventHandler(DeleteButton_Click);
             }
 
-            bookmarkUsersDiv = (this.FindControl("BookmarkUsersDiv") as HtmlContainerControl);
-            bookmarkUsersRepeater = (this.FindControl("BookmarkUsersRepeater") as Repeater);
+            bookmarkUsersDiv = this.FindControl("BookmarkUsersDiv") as HtmlContainerControl;
+            bookmarkUsersRepeater = this.FindControl("BookmarkUsersRepeater") as Repeater;
             bookmarkUsersRepeater.ItemDataBound += new RepeaterItemEventHandler(bookmarkUsersRepeater_ItemDataBound);
-            backersDiv = (this.FindControl("BackersDiv") as HtmlContainerControl);
-            backersRepeater = (this.FindControl("BackersRepeater") as Repeater);
+            backersDiv = this.FindControl("BackersDiv") as HtmlContainerControl;
+            backersRepeater = this.FindControl("BackersRepeater") as Repeater;
             backersRepeater.ItemDataBound += new RepeaterItemEventHandler(backersRepeater_ItemDataBound);
-            commentsRepeater = (this.FindControl("CommentsRepeater") as Repeater);
+            commentsRepeater = this.FindControl("CommentsRepeater") as Repeater;
             commentsRepeater.ItemDataBound += new RepeaterItemEventHandler(commentsRepeater_ItemDataBound);
 
-            comment = (this.FindControl("Comment") as TextBox);
-            saveCommentButton = (this.FindControl("SaveCommentButton") as LinkButton);
+            comment = this.FindControl("Comment") as TextBox;
+            saveCommentButton = this.FindControl("SaveCommentButton") as LinkButton;
             if (saveCommentButton != null)
             {
                 saveCommentButton.Click += new EventHandler(SaveCommentButton_Click);
@@ -282,7 +282,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 					{
 						UserName.CssClass = "noteMessage";
 						UserName.Text = HttpUtility.HtmlEncode(comment.Author);
-						UserName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)comment.UserID, UserDomainMenuType.IndexHome);
+						UserName.NavigateUrl = UserUrls.Instance().UserChannelHome(comment.UserID, UserDomainMenuType.IndexHome);
                         UserName.Attributes["target"] = "_blank";
 					}
 
@@ -308,7 +308,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                     if (avatar != null)
                     {
-                        User user = Users.GetUser((int)comment.UserID, false);
+                        User user = Users.GetUser(comment.UserID, false);
 
                         avatar.User = user;
                     }
@@ -330,7 +330,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     {
                         userName.Attributes["target"] = "_blank";
                         userName.Text = HttpUtility.HtmlEncode(userBookmark.Author);
-                        userName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)userBookmark.UserID, UserDomainMenuType.Bookmarks);
+                        userName.NavigateUrl = UserUrls.Instance().UserChannelHome(userBookmark.UserID, UserDomainMenuType.Bookmarks);
                     }
 
                     Literal createDate = e.Item.FindControl("CreateDate") as Literal;
@@ -362,7 +362,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                     if (avatar != null)
                     {
-                        User user = Users.GetUser((int)userBookmark.UserID, false);
+                        User user = Users.GetUser(userBookmark.UserID, false);
 
                         avatar.User = user;
                     }
@@ -386,12 +386,12 @@ namespace SpaceBuilder.Bookmarks.Controls
 
                         backerName.Text = HttpUtility.HtmlEncode(bookmarkVote.Author);
                         backerName.Attributes["target"] = "_blank";
-                        backerName.NavigateUrl = UserUrls.Instance().UserChannelHome((int)bookmarkVote.UserID, UserDomainMenuType.IndexHome);
+                        backerName.NavigateUrl = UserUrls.Instance().UserChannelHome(bookmarkVote.UserID, UserDomainMenuType.IndexHome);
 
                         UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                         if (avatar != null)
                         {
-                            User user = Users.GetUser((int)bookmarkVote.UserID, false);
+                            User user = Users.GetUser(bookmarkVote.UserID, false);
 
                             avatar.User = user;
                         }
