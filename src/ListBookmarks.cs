@@ -81,9 +81,6 @@ namespace SpaceBuilder.Bookmarks.Controls
             if (wlContext.GetIntFromQueryString("SortBy", 0) > 0)
             {
                 this.SortBy = (SortBookmarksBy)wlContext.GetIntFromQueryString("SortBy", 0);
-                // This assignment writes the same backing field the setter already wrote, so it
-                // has no further effect.
-                this.sortBy = this.SortBy;
             }
             Bind();
 

@@ -189,8 +189,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
                 if (Selector != null && Selector.Checked)
                 {
-                    int value = Convert.ToInt32(Selector.Attributes["value"]);
-                    ar.Add(value);
+                    ar.Add(Convert.ToInt32(Selector.Attributes["value"]));
                 }
             }
 

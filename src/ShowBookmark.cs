@@ -443,8 +443,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                     if (avatar != null)
                     {
-                        User user = Users.GetUser(comment.UserID, false);
-                        avatar.User = user;
+                        avatar.User = Users.GetUser(comment.UserID, false);
                     }
 
                     HyperLink author = e.Item.FindControl("Author") as HyperLink;

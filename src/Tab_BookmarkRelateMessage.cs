@@ -308,9 +308,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                     if (avatar != null)
                     {
-                        User user = Users.GetUser(comment.UserID, false);
-
-                        avatar.User = user;
+                        avatar.User = Users.GetUser(comment.UserID, false);
                     }
 				}
 
@@ -362,9 +360,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                     UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                     if (avatar != null)
                     {
-                        User user = Users.GetUser(userBookmark.UserID, false);
-
-                        avatar.User = user;
+                        avatar.User = Users.GetUser(userBookmark.UserID, false);
                     }
                 }
 
@@ -391,9 +387,7 @@ namespace SpaceBuilder.Bookmarks.Controls
                         UserAvatar avatar = e.Item.FindControl("Avatar") as UserAvatar;
                         if (avatar != null)
                         {
-                            User user = Users.GetUser(bookmarkVote.UserID, false);
-
-                            avatar.User = user;
+                            avatar.User = Users.GetUser(bookmarkVote.UserID, false);
                         }
                     }
                 }
