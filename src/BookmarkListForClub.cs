@@ -165,25 +165,25 @@ namespace SpaceBuilder.Bookmarks.Controls
             }
 
 
-            CommendedPostQuery query2 = new CommendedPostQuery();
-            query2.ClubID = this.CurrentClub.ClubID;
-            query2.ApplicationType = ApplicationType.Bookmark;
+            CommendedPostQuery commendedPostQuery = new CommendedPostQuery();
+            commendedPostQuery.ClubID = this.CurrentClub.ClubID;
+            commendedPostQuery.ApplicationType = ApplicationType.Bookmark;
             if (TagID > 0)
-                query2.TagID = TagID;
+                commendedPostQuery.TagID = TagID;
 
-            query2.IncludeTags = false;
+            commendedPostQuery.IncludeTags = false;
 
-            query2.PageSize = 10;
+            commendedPostQuery.PageSize = 10;
             // pager is dereferenced here without a null check, so the skin must provide a Pager
             // control.
-            query2.PageIndex = pager.PageIndex;
+            commendedPostQuery.PageIndex = pager.PageIndex;
 
-            MiroVel.Data.Utils.PagingDataSet<CommendedPost> records = CommendedPosts.GetCommendedPosts(query2);
+            MiroVel.Data.Utils.PagingDataSet<CommendedPost> records = CommendedPosts.GetCommendedPosts(commendedPostQuery);
             // With zero records the repeater is never bound and the pager keeps its defaults.
             if (records.TotalRecords > 0)
             {
                 pager.TotalRecords = records.TotalRecords;
-                pager.PageSize = query2.PageSize;
+                pager.PageSize = commendedPostQuery.PageSize;
 
                 commendedPostsRepeater.DataSource = records.Records;
                 commendedPostsRepeater.DataBind();

@@ -36,7 +36,7 @@ namespace SpaceBuilder.Bookmarks.Controls
         private HyperLink rankByWeekHitTimes;
         private HtmlControl rankByHitTimesLi;
         private HyperLink rankByHitTimes;
-        private HtmlControl cagegoryNav;
+        private HtmlControl categoryNav;
         private HtmlControl skinTitle;
         private Literal bookmarkRankListTitle;
 
@@ -70,12 +70,12 @@ namespace SpaceBuilder.Bookmarks.Controls
             // SortBy must be above zero, and TagName must be non-empty.
             if (!ValueHelper.IsNullOrEmpty(wlContext.GetStringFromQueryString("TagName", string.Empty)))
             {
-                this.TagName2 = wlContext.GetStringFromQueryString("TagName", string.Empty);
+                this.BookmarkTagName = wlContext.GetStringFromQueryString("TagName", string.Empty);
                 // A tag of exactly "span" is cleared here and not used as a filter, as the
                 // existing comment notes.
-                if (TagName2 == "span")//防止伪静态错误
+                if (BookmarkTagName == "span")//防止伪静态错误
                 {
-                    this.TagName2 = "";
+                    this.BookmarkTagName = "";
                 }
             }
             if (wlContext.GetIntFromQueryString("SortBy", 0) > 0)
@@ -111,7 +111,7 @@ namespace SpaceBuilder.Bookmarks.Controls
             rankByWeekHitTimes = FindControl("RankByWeekHitTimes") as HyperLink;
             rankByHitTimesLi = FindControl("RankByHitTimesLi") as HtmlControl;
             rankByHitTimes = FindControl("RankByHitTimes") as HyperLink;
-            cagegoryNav = FindControl("CagegoryNav") as HtmlControl;
+            categoryNav = FindControl("CagegoryNav") as HtmlControl;
             skinTitle = FindControl("SkinTitle") as HtmlControl;
             bookmarkRankListTitle = FindControl("BookmarkRankListTitle") as Literal;
         }
@@ -149,8 +149,8 @@ namespace SpaceBuilder.Bookmarks.Controls
             BookmarkQuery q = new BookmarkQuery();
             if (Category > 0)
                 q.Category = (BookmarkCategory)Category;
-            if (!ValueHelper.IsNullOrEmpty(TagName2))
-                q.TagName = TagName2;
+            if (!ValueHelper.IsNullOrEmpty(BookmarkTagName))
+                q.TagName = BookmarkTagName;
             q.PrivateType = PrivateType.All;
             q.IncludeTags = true;
             q.SortBy = this.SortBy;
@@ -213,15 +213,15 @@ namespace SpaceBuilder.Bookmarks.Controls
             }
             else
             {
-                if (!ValueHelper.IsNullOrEmpty(TagName2))
+                if (!ValueHelper.IsNullOrEmpty(BookmarkTagName))
                 {
-                    rankByCreateDate.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.CreateDate);
-                    rankByUserCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.UserCount);
-                    rankByBackerCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.BackerCount);
-                    rankByCommentCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.CommentCount);
-                    rankByDayHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.DayHitTimes);
-                    rankByWeekHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.WeekHitTimes);
-                    rankByHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(TagName2, (int)SortBookmarksBy.HitTimes);
+                    rankByCreateDate.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.CreateDate);
+                    rankByUserCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.UserCount);
+                    rankByBackerCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.BackerCount);
+                    rankByCommentCount.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.CommentCount);
+                    rankByDayHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.DayHitTimes);
+                    rankByWeekHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.WeekHitTimes);
+                    rankByHitTimes.NavigateUrl = ChannelUrls.Instance().ListBookmarksByTag(BookmarkTagName, (int)SortBookmarksBy.HitTimes);
                 }
                 else
                 {
@@ -236,15 +236,15 @@ namespace SpaceBuilder.Bookmarks.Controls
             }
             // The heading swap depends on whether the skin has a CagegoryNav. When it does,
             // skinTitle and the title literal must exist too.
-            if (cagegoryNav != null)
+            if (categoryNav != null)
             {
                 if (this.ListForTags)
                 {
-                    cagegoryNav.Visible = false;
+                    categoryNav.Visible = false;
                     skinTitle.Visible = false;
                     bookmarkRankListTitle.Visible = true;
                     // The tag name is HTML-encoded because it comes from the query string.
-                    bookmarkRankListTitle.Text = string.Format("标签“{0}”下的网摘", HttpUtility.HtmlEncode(TagName2));
+                    bookmarkRankListTitle.Text = string.Format("标签“{0}”下的网摘", HttpUtility.HtmlEncode(BookmarkTagName));
                 }
             }
             bookmarksRepeater.DataSource = bookmarkList.Records;
@@ -503,7 +503,7 @@ namespace SpaceBuilder.Bookmarks.Controls
         /// 网摘标签
         /// </summary>
         private string tagName = string.Empty;
-        public string TagName2
+        public string BookmarkTagName
         {
             get { return tagName; }
             set { tagName = value; }

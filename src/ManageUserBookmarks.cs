@@ -181,7 +181,7 @@ namespace SpaceBuilder.Bookmarks.Controls
 
         protected int[] GetSelectedIDs()
         {
-            ArrayList ar = new ArrayList();
+            ArrayList selectedIDList = new ArrayList();
 
             foreach (RepeaterItem currentItem in repeaterList.Items)
             {
@@ -189,13 +189,13 @@ namespace SpaceBuilder.Bookmarks.Controls
 
                 if (Selector != null && Selector.Checked)
                 {
-                    ar.Add(Convert.ToInt32(Selector.Attributes["value"]));
+                    selectedIDList.Add(Convert.ToInt32(Selector.Attributes["value"]));
                 }
             }
 
-            int[] rtn = new int[ar.Count];
-            ar.CopyTo(rtn);
-            return rtn;
+            int[] selectedIDs = new int[selectedIDList.Count];
+            selectedIDList.CopyTo(selectedIDs);
+            return selectedIDs;
         }
     }
 }

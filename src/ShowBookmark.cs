@@ -57,9 +57,9 @@ namespace SpaceBuilder.Bookmarks.Controls
 		private Repeater commentsRepeater;
 		private TextBox comment;
 		private LinkButton saveCommentButton;
-		private HtmlAnchor commentsButton2;
-		private HtmlAnchor usersButton2;
-		private HtmlAnchor backersButton2;
+		private HtmlAnchor commentsAnchor;
+		private HtmlAnchor usersAnchor;
+		private HtmlAnchor backersAnchor;
 		private PostBackPager pager;
 		private StatusMessage bookMarkStatusMessage;
 		private HtmlGenericControl showBookMarkBlock;
@@ -165,9 +165,9 @@ namespace SpaceBuilder.Bookmarks.Controls
 			comment = FindControl( "Comment" ) as TextBox;
 			saveCommentButton = FindControl( "SaveCommentButton" ) as LinkButton;
             saveCommentButton.Click += new System.EventHandler(this.SaveCommentButton_Click);
-			commentsButton2 = FindControl( "CommentsButton" ) as HtmlAnchor;
-			usersButton2 = FindControl( "UsersButton" ) as HtmlAnchor;
-			backersButton2 = FindControl( "BackersButton" ) as HtmlAnchor;
+			commentsAnchor = FindControl( "CommentsButton" ) as HtmlAnchor;
+			usersAnchor = FindControl( "UsersButton" ) as HtmlAnchor;
+			backersAnchor = FindControl( "BackersButton" ) as HtmlAnchor;
 			bookmarkTitle = FindControl( "BookmarkTitle" ) as Literal;
 
 			commentLi = FindControl( "CommentLi" ) as HtmlContainerControl;
@@ -278,16 +278,16 @@ namespace SpaceBuilder.Bookmarks.Controls
 						}
 					}
 
-					if( usersButton2 != null )
+					if( usersAnchor != null )
 					{
-						usersButton2.Title = string.Format( "共有{0}人收藏", bookmark.UserCount );
-						usersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers );
+						usersAnchor.Title = string.Format( "共有{0}人收藏", bookmark.UserCount );
+						usersAnchor.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.BookmarkUsers );
 					}
 
-					if( backersButton2 != null )
+					if( backersAnchor != null )
 					{
-						backersButton2.Title = string.Format( "共有{0}人支持", bookmark.BackerCount );
-						backersButton2.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.Backers );
+						backersAnchor.Title = string.Format( "共有{0}人支持", bookmark.BackerCount );
+						backersAnchor.HRef = ChannelUrls.Instance().BookmarkRelateMessagesForTab( bookmark.BookmarkID, (int)BookmarkShowMode.Backers );
 					}
 
 					if( title != null )

@@ -290,9 +290,9 @@ namespace SpaceBuilder.Bookmarks.Controls
 					if (CreateDate != null)
 						CreateDate.Text = string.Format("<span class='noteMessage'>在 {0} 发布</span>", Formatter.FormatFriendlyDate(comment.CreateDate));
 
-					Literal host = e.Item.FindControl("Comment") as Literal;
-					if (host != null)
-                        host.Text = HttpUtility.HtmlEncode(comment.Comment);
+					Literal commentLiteral = e.Item.FindControl("Comment") as Literal;
+					if (commentLiteral != null)
+                        commentLiteral.Text = HttpUtility.HtmlEncode(comment.Comment);
 
 					//管理员可以看到删除按钮
                     if (wlContext.User.IsBookmarkAdministrator)
